@@ -16,8 +16,8 @@ public class CameraChanger : MonoBehaviour
 
     public Texture2D cameraTexture;
 
-    public float originalWidth = 640f;
-    public float originalHeight = 400f;
+    public float originalWidth = 1280f;
+    public float originalHeight = 800f;
     private Vector3 scale;
 	
     void Start()
@@ -32,8 +32,8 @@ public class CameraChanger : MonoBehaviour
     {
         GUI.skin = skin;
 
-        // GUI coordinates are laid out for a 640x400 screen and stretched to the real one, e.g.
-        // 1280x800 gives a scale of 2 on both axes.
+        // GUI coordinates are laid out for a 1280x800 screen and stretched to the real one, e.g.
+        // 640x400 gives a scale of 0.5 on both axes.
         scale.x = Screen.width / originalWidth;
         scale.y = Screen.height / originalHeight;
         scale.z = 1;

@@ -28,6 +28,7 @@ public struct Vector3
 	public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 	public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 	public static float Distance(Vector3 a, Vector3 b) { return (float)Math.Sqrt(Dot(a - b, a - b)); }
+	public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 	public override string ToString() { return "(" + x.ToString("0.##") + ", " + y.ToString("0.##") + ", " + z.ToString("0.##") + ")"; }
 }
 
@@ -199,7 +200,7 @@ public class GUITexture : Behaviour
 	// Screen pixels from the bottom left, as touches are.
 	public Rect screenRect;
 	public Rect GetScreenRect() { return screenRect; }
-	public bool HitTest(Vector3 screenPosition) { return screenRect.Contains(new Vector2(screenPosition.x, screenPosition.y)); }
+	public bool HitTest(Vector3 screenPosition) { return screenRect.Contains(screenPosition); }
 }
 
 public class Collision
@@ -247,8 +248,7 @@ public static class GUI
 	{
 		if (Input.click == null)
 			return false;
-		Vector3 p = matrix.Unmap(new Vector3(Input.click.Value.x, Screen.height - Input.click.Value.y, 0));
-		return position.Contains(new Vector2(p.x, p.y));
+		return position.Contains(matrix.Unmap(new Vector3(Input.click.Value.x, Screen.height - Input.click.Value.y, 0)));
 	}
 }
 
@@ -262,9 +262,9 @@ public static class Time
 	public static float deltaTime, timeScale = 1;
 }
 
-public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+public enum TouchPhase { Moved, Stationary, Ended }
 
-public enum KeyCode { Space, F }
+public enum KeyCode { Space }
 
 public struct Touch
 {

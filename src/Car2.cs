@@ -142,6 +142,7 @@ public class Car2 : MonoBehaviour {
 
 	public void LostObject()
 	{	
+		lostObj = true;
 		if(gameScript != null)
 			gameScript.CargoLost();
 	}

@@ -165,11 +165,14 @@ public class JobsTests
 	[Fact]
 	public void LevelEventsOfTheKeyboardTruck()
 	{
+		Input.axes["Vertical"] = 1;
 		car2.LostObject();
+		car2.gameObject.SendMessage("FixedUpdate");
+		Drives(car2, 0, 500);
+		car2.lostObj = false;
 		car2.Pauses();
 		Assert.True(Scene.level.cargoLost && Scene.level.paused);
 		car2.OutOfTime();
-		Input.axes["Vertical"] = 1;
 		car2.gameObject.SendMessage("FixedUpdate");
 		Drives(car2, 0, 500);
 		car2.Clear();

@@ -10,7 +10,7 @@ public class CameraControl : MonoBehaviour {
 
 	void Start()
 	{
-		cam = GameObject.Find("Main Camera") as GameObject;
+		cam = GameObject.Find("Main Camera");
 		car = GameObject.FindGameObjectWithTag("car");
 		leftButton = GameObject.Find("solyon").guiTexture;
 		rightButton = GameObject.Find("sagyon").guiTexture;

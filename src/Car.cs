@@ -207,8 +207,7 @@ public class Car : MonoBehaviour {
 
 	void OnCollisionEnter(Collision col)
 	{
-		string colliderTag = null;
-		colliderTag = col.gameObject.tag;
+		string colliderTag = col.gameObject.tag;
 		
 		// Only these tags count as a crash; contact with anything else is ignored.
 		if(colliderTag == "cone" || colliderTag == "baricade" || colliderTag == "crate" || colliderTag == "fence" || colliderTag == "pole" || colliderTag == "wall" || colliderTag == "block" )
@@ -217,7 +216,7 @@ public class Car : MonoBehaviour {
 
 	public void Crashed()
 	{
-		crashed = true;;
+		crashed = true;
 		// The game is only notified when the tagged object was found in Start.
 		if(gameScript != null)
 			gameScript.Crashed();

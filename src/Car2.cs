@@ -108,8 +108,7 @@ public class Car2 : MonoBehaviour {
 		{	
 			GameObject guide = GameObject.FindGameObjectWithTag("guide");
 			GameObject hook = GameObject.FindGameObjectWithTag("hook");
-			float distance;
-			distance = Vector3.Distance(guide.transform.position,hook.transform.position);
+			float distance = Vector3.Distance(guide.transform.position,hook.transform.position);
 		
 			if(distance < 0.3f)
 			{
@@ -126,8 +125,7 @@ public class Car2 : MonoBehaviour {
 
 	void OnCollisionEnter(Collision col)
 	{
-		string colliderTag = null;
-		colliderTag = col.gameObject.tag;
+		string colliderTag = col.gameObject.tag;
 	
 		if(colliderTag == "cone" || colliderTag == "baricade" || colliderTag == "crate" || colliderTag == "fence" || colliderTag == "pole" || colliderTag == "wall" || colliderTag == "block" )
 			Crashed();	
@@ -135,7 +133,7 @@ public class Car2 : MonoBehaviour {
 
 	public void Crashed()
 	{
-		crashed = true;;
+		crashed = true;
 		if(gameScript != null)
 			gameScript.Crashed();
 	}

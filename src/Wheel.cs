@@ -14,8 +14,8 @@ public class Wheel : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		RaycastHit hit = new RaycastHit();
-		Vector3 hitPos = new Vector3();
+		RaycastHit hit;
+		Vector3 hitPos;
 		
 		// The ray reaches the radius plus suspension travel plus sus; on a hit the wheel sits one
 		// radius above the ground, otherwise it hangs at full suspension travel.
